@@ -1,8 +1,7 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Pelteza.Helper.Cms;
-using Pelteza.Helper.Filestore;
-using Pelteza.Helper.Mode;
+using static Pelteza.Helper.Mode;
 
 namespace Pelteza.Cryptography
 {

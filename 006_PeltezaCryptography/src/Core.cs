@@ -7,7 +7,7 @@ using System.Text;
 using System.Xml;
 using Pelteza.Helper;
 using Pelteza.Helper.Cms;
-using Pelteza.Helper.Mode;
+using static Pelteza.Helper.Mode;
 using Pelteza.Certificates.Helper;
 
 namespace Pelteza.Cryptography

@@ -33,7 +33,7 @@ public class EncryptParameters
 		// construction succeeds only if that value is Rijndael.
 		switch(_algoritm)
 		{
-			case AlgorithmList.Symmetric.Rijndael: 	
+			case AlgorithmList.Symmetric.RIJNDAEL: 	
 				_provider = new RijndaelManaged();
 				_provider.Mode = CipherMode.CBC;
 				// With 16-byte blocks, PKCS7 always adds 1 to 16 bytes. For example, 20 plaintext

@@ -1,7 +1,7 @@
 using System;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
-using Pelteza.Helper.Mode;
+using static Pelteza.Helper.Mode;
 
 namespace Pelteza.Cryptography
 {

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Pelteza.Tests
+{
+    /// <summary>
+    /// Answers the modal dialogs that the code under test opens, from a timer on the test's thread.
+    /// Every message box answered is kept as "caption|text".
+    /// </summary>
+    public sealed class Dialogs : IDisposable
+    {
+        public readonly List<string> Seen = new List<string>();
+        private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
+        private readonly HashSet<Form> _done = new HashSet<Form>();
+        private readonly Func<Form, bool> _handler;
+
+        public Dialogs(DialogResult answer, Func<Form, bool> other = null)
+        {
+            _handler = f =>
+            {
+                string text = MessageText(f);
+                if (text == null)
+                    return other != null && other(f);
+                Seen.Add(f.Text + "|" + text);
+                f.DialogResult = answer;
+                return true;
+            };
+            _timer.Interval = 50;
+            _timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    if (f.Visible && !_done.Contains(f) && _handler(f))
+                        _done.Add(f);
+            };
+            _timer.Start();
+        }
+
+        /// <summary>Types the password into passwordForm and presses its button with that text.</summary>
+        public static Func<Form, bool> Password(string password, string button = "OK")
+        {
+            return f =>
+            {
+                if (f.GetType().Name != "passwordForm")
+                    return false;
+                Controls(f).OfType<TextBox>().First().Text = password;
+                Controls(f).OfType<Button>().First(b => b.Text == button).PerformClick();
+                return true;
+            };
+        }
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control inner in Controls(c))
+                    yield return inner;
+            }
+        }
+
+        private static string MessageText(Form f)
+        {
+            FieldInfo field = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return field == null ? null : (string)field.GetValue(f);
+        }
+
+        public void Dispose()
+        {
+            _timer.Stop();
+            _timer.Dispose();
+        }
+    }
+
+    public static class Data
+    {
+        public const string Password = "test";
+
+        public static string File(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(Data).Assembly.Location), "data", name);
+        }
+
+        public static X509Certificate2 Cer(string name)
+        {
+            return new X509Certificate2(File(name + ".cer"));
+        }
+
+        public static X509Certificate2 Pfx(string name)
+        {
+            return new X509Certificate2(File(name + ".pfx"), Password, X509KeyStorageFlags.Exportable);
+        }
+
+        /// <summary>Waits, pumping messages, until the condition holds or ten seconds pass.</summary>
+        public static bool Until(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+    }
+
+    /// <summary>The current user's stores, kept by the test command in a temporary folder.</summary>
+    public static class Stores
+    {
+        public static string Folder(string store)
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "certs", store);
+        }
+
+        public static void Clear()
+        {
+            foreach (string store in new[] { "My", "AddressBook", "TrustedPeople" })
+                foreach (string file in Directory.GetFiles(Folder(store)))
+                    System.IO.File.Delete(file);
+        }
+
+        /// <summary>Installs a PFX with its private key into My, as a user does with certmgr.</summary>
+        public static void InstallPersonal(string name)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("certmgr", "-add -c -p " + Data.Password + " My " + Data.File(name + ".pfx"));
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            using (Process p = Process.Start(info))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+            }
+        }
+
+        public static void AddToAddressBook(string name)
+        {
+            System.IO.File.Copy(Data.File(name + ".cer"), Path.Combine(Folder("AddressBook"), name + ".cer"), true);
+        }
+    }
+}
