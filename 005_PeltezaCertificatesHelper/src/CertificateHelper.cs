@@ -251,10 +251,12 @@ namespace Pelteza.Certificates.Helper
                 {
                     try
                     {
-                        // The object is created before Import, so if Import throws, the method
-                        // still returns this empty certificate rather than null.
+                        // The empty object is created before the file is read, so if reading
+                        // throws, the method still returns this empty certificate rather than
+                        // null. The file is read through the constructor, since Import throws on
+                        // platforms whose certificates are immutable (Mono).
                         cert = new X509Certificate2();
-                        cert.Import(fileName, _password, X509KeyStorageFlags.Exportable);
+                        cert = new X509Certificate2(fileName, _password, X509KeyStorageFlags.Exportable);
                     }
                     catch (Exception ex)
                     {
@@ -267,7 +269,7 @@ namespace Pelteza.Certificates.Helper
                 try
                 {
                     cert = new X509Certificate2();
-                    cert.Import(fileName);
+                    cert = new X509Certificate2(fileName);
                 }
                 catch (Exception ex)
                 {

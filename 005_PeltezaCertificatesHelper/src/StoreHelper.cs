@@ -126,7 +126,7 @@ namespace Pelteza.Certificates.Helper
                     // not rethrown, so callers cannot tell a failed save from a successful one.
                     p.Assert();
                     X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                    store.Open(OpenFlags.MaxAllowed);
+                    store.Open(OpenFlags.ReadWrite);
                     store.Add(certificate);
                     store.Close();
                 }
@@ -177,7 +177,7 @@ namespace Pelteza.Certificates.Helper
                     p.Flags = StorePermissionFlags.AddToStore;
                     p.Assert();
                     X509Store store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
-                    store.Open(OpenFlags.MaxAllowed);
+                    store.Open(OpenFlags.ReadWrite);
                     store.Add(certificate);
                     store.Close();
                 }
@@ -222,7 +222,7 @@ namespace Pelteza.Certificates.Helper
                     p.Flags = StorePermissionFlags.RemoveFromStore;
                     p.Assert();
                     X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                    store.Open(OpenFlags.MaxAllowed);
+                    store.Open(OpenFlags.ReadWrite);
                     store.Remove(certificate);
                     store.Close();
                 }
@@ -249,7 +249,7 @@ namespace Pelteza.Certificates.Helper
                     p.Flags = StorePermissionFlags.RemoveFromStore;
                     p.Assert();
                     X509Store store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
-                    store.Open(OpenFlags.MaxAllowed);
+                    store.Open(OpenFlags.ReadWrite);
                     store.Remove(certificate);
                     store.Close();
                 }

@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
+using Pelteza.Certificates.Helper;
+using Xunit;
+
+namespace Pelteza.Tests
+{
+    public class CertificateTests
+    {
+        public CertificateTests()
+        {
+            Stores.Clear();
+        }
+
+        private static SecureString Secure(string text)
+        {
+            SecureString s = new SecureString();
+            foreach (char c in text)
+                s.AppendChar(c);
+            return s;
+        }
+
+        [Fact]
+        public void Details_read_from_the_subject_and_issuer()
+        {
+            X509Certificate2 alice = Data.Cer("alice");
+            Assert.Equal("Alice", CertificateHelper.GetCertificateOwnerName(alice));
+            Assert.Equal("alice@example.org", CertificateHelper.GetCertificateEmail(alice));
+            Assert.Equal("Sofia,Sofia-grad,BG", CertificateHelper.GetCertificateAddress(alice));
+            Assert.Equal("Test CA", CertificateHelper.GetCertificateIssuerName(alice));
+            // The friendly name is the platform's own: Mono has none for the e-mail usage.
+            Assert.Equal(new Oid("1.3.6.1.5.5.7.3.4").FriendlyName ?? "", CertificateHelper.GetCertificateKeyUsage(alice));
+            Assert.Null(CertificateHelper.GetCertificateOwnerName(null));
+            Assert.Null(CertificateHelper.GetCertificateAddress(null));
+        }
+
+        [Fact]
+        public void Only_a_certificate_with_its_key_is_good_for_decryption()
+        {
+            Assert.True(CertificateHelper.CertificateCheckForDecrypt(Data.Pfx("alice")));
+            Assert.False(CertificateHelper.CertificateCheckForDecrypt(Data.Cer("alice")));
+            Assert.False(CertificateHelper.CertificateCheckForDecrypt(null));
+        }
+
+        [Fact]
+        public void Import_from_cer_and_pfx_files()
+        {
+            Assert.Equal(Data.Cer("bob").SerialNumber, CertificateHelper.CertificateImportFromFile(Data.File("bob.cer")).SerialNumber);
+            Assert.Null(CertificateHelper.CertificateImportFromFile(Data.File("bob.txt")));
+            using (new Dialogs(DialogResult.OK, Dialogs.Password(Data.Password)))
+            {
+                X509Certificate2 cert = CertificateHelper.CertificateImportFromFile(Data.File("bob.pfx"));
+                Assert.True(cert.HasPrivateKey);
+            }
+        }
+
+        [Fact]
+        public void Pfx_import_with_a_wrong_password_or_cancelled_gives_no_certificate()
+        {
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK, Dialogs.Password("wrong")))
+            {
+                X509Certificate2 cert = CertificateHelper.CertificateImportFromFile(Data.File("bob.pfx"));
+                Assert.Throws<CryptographicException>(() => cert.HasPrivateKey);
+                Assert.StartsWith("Error|Unable to import PFX. Error:", Assert.Single(dialogs.Seen));
+            }
+            using (new Dialogs(DialogResult.OK, Dialogs.Password(Data.Password, "Cancel")))
+            {
+                Assert.Null(CertificateHelper.CertificateImportFromFile(Data.File("bob.pfx")));
+            }
+        }
+
+        [Fact]
+        public void List_import_leaves_out_a_file_that_gives_no_certificate()
+        {
+            File.WriteAllText(Path.Combine(Path.GetTempPath(), "notes.txt"), "no certificate");
+            X509Certificate2Collection certs = CertificateHelper.CertificatesListImport(new[] {
+                Data.File("alice.cer"), Path.Combine(Path.GetTempPath(), "notes.txt"), Data.File("carol.cer") });
+            Assert.Equal(2, certs.Count);
+            Assert.Equal(Data.Cer("carol").SerialNumber, certs[1].SerialNumber);
+        }
+
+        [Fact]
+        public void Import_from_base64()
+        {
+            string cer = Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.cer")));
+            Assert.Equal(Data.Cer("carol").SerialNumber, CertificateHelper.CertificateImportFromBase64(cer).SerialNumber);
+
+            string pfx = Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.pfx")));
+            Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Secure(Data.Password)).HasPrivateKey);
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK, Dialogs.Password(Data.Password)))
+            {
+                Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Secure("wrong")).HasPrivateKey);
+                Assert.Empty(dialogs.Seen);
+            }
+        }
+
+        [Fact]
+        public void Download_fetches_and_imports_a_cer()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Thread server = new Thread(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    byte[] body = File.ReadAllBytes(Data.File("alice.cer"));
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                server.Start();
+                X509Certificate2 cert = CertificateHelper.CertificateDownload("http://127.0.0.1:" + port + "/certs/alice.cer");
+                server.Join();
+                Assert.Equal(Data.Cer("alice").SerialNumber, cert.SerialNumber);
+            }
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            {
+                Assert.Null(CertificateHelper.CertificateDownload("not a url"));
+                Assert.StartsWith("Error|Cant download certificate by this URL. Link not found.", Assert.Single(dialogs.Seen));
+            }
+        }
+
+        [Fact]
+        public void Stores_list_keyed_personal_certificates_and_the_address_book()
+        {
+            Stores.InstallPersonal("alice");
+            File.Copy(Data.File("bob.cer"), Path.Combine(Stores.Folder("My"), "bob.cer"));
+            Stores.AddToAddressBook("carol");
+
+            X509Certificate2Collection personal = StoreHelper.StoreGetMyCertificates();
+            X509Certificate2 mine = Assert.Single(personal.Cast<X509Certificate2>());
+            Assert.Equal(Data.Cer("alice").SerialNumber, mine.SerialNumber);
+            Assert.True(mine.HasPrivateKey);
+            Assert.Equal(Data.Cer("carol").SerialNumber, Assert.Single(StoreHelper.StoreGetAddressBookCertificates().Cast<X509Certificate2>()).SerialNumber);
+            Assert.Empty(StoreHelper.StoreGetOtherCertificates());
+            Assert.Empty(StoreHelper.StoreGetMyCertificatesMachine());
+            Assert.Empty(StoreHelper.StoreGetAddressBookCertificatesMachine());
+            Assert.Empty(StoreHelper.StoreGetOtherCertificatesMachine());
+            Assert.Throws<ArgumentNullException>(() => StoreHelper.StoreGetCertificates(null));
+        }
+
+        [Fact]
+        public void Save_find_and_remove_in_the_personal_store()
+        {
+            X509Certificate2 bob = Data.Pfx("bob");
+            StoreHelper.StoreSaveCertificateInPersonal(bob);
+            Assert.True(StoreHelper.StoreIsInPersonal(bob));
+            Assert.True(StoreHelper.StoreInMyAndSecretKey(bob));
+            Assert.False(StoreHelper.StoreInMyAndSecretKey(Data.Cer("bob")));
+            Assert.Equal(bob.SerialNumber, StoreHelper.StoreGetPersonalBySerial(bob.SerialNumber).SerialNumber);
+            Assert.Equal(bob.SerialNumber, StoreHelper.StoreGetBySerial(bob.SerialNumber).SerialNumber);
+            Assert.Null(StoreHelper.StoreGetBySerial("00"));
+
+            StoreHelper.StoreRemoveCertificateFromPersonal(bob);
+            Assert.False(StoreHelper.StoreIsInPersonal(bob));
+
+            StoreHelper.StoreSaveCertificateInPersonal(Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.pfx"))), Secure(Data.Password));
+            Assert.True(StoreHelper.StoreIsInPersonal(Data.Cer("carol")));
+
+            Stores.InstallPersonal("alice");
+            Assert.Equal(Data.Cer("alice").SerialNumber, StoreHelper.StoreInMyAndSecretKey(new[] { "00", Data.Cer("carol").SerialNumber, Data.Cer("alice").SerialNumber }));
+            Assert.Null(StoreHelper.StoreInMyAndSecretKey(new[] { "00" }));
+        }
+
+        [Fact]
+        public void Save_find_and_remove_in_the_address_book()
+        {
+            X509Certificate2 carol = Data.Cer("carol");
+            StoreHelper.StoreSaveCertificateInAddressBook(carol);
+            Assert.True(StoreHelper.StoreIsInAddressBook(carol));
+            Assert.Equal(carol.SerialNumber, StoreHelper.StoreGetAddressBookBySerial(carol.SerialNumber).SerialNumber);
+            Assert.Equal(carol.SerialNumber, StoreHelper.StoreGetBySerial(new X509Store(StoreName.AddressBook), carol.SerialNumber).SerialNumber);
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            {
+                StoreHelper.StoreSaveCertificateInAddressBook(carol);
+                Assert.Equal("Error|Certificate with this thumbprint already exist!", Assert.Single(dialogs.Seen));
+            }
+            StoreHelper.StoreRemoveCertificateFromAddressBook(carol);
+            Assert.False(StoreHelper.StoreIsInAddressBook(carol));
+
+            StoreHelper.StoreSaveCertificateInAddressBook(Convert.ToBase64String(File.ReadAllBytes(Data.File("bob.cer"))));
+            Assert.True(StoreHelper.StoreIsInAddressBook(Data.Cer("bob")));
+            Assert.Throws<ArgumentNullException>(() => StoreHelper.StoreSaveCertificateInAddressBook(""));
+        }
+    }
+}
