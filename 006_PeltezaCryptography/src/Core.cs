@@ -373,7 +373,7 @@ namespace Pelteza.Cryptography
                 }
                 else
                 {
-                    env.Decrypt();
+                    env.Decrypt(StoreHelper.StoreGetMyCertificates());
                 }
 
                 // Logging Extra Info
@@ -610,7 +610,7 @@ namespace Pelteza.Cryptography
             // Prepare Deriving Key
             PasswordDeriveBytes passkeyGenerator = new PasswordDeriveBytes(Core.ConvertToUnsecureString(password), new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
             byte[] key = passkeyGenerator.GetBytes(32);
-            byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryG");
+            byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryGo");
 
             byte[] cipher = Core.EncryptBytes(Encoding.UTF8.GetBytes(sourceText), key, iv, encryptParams);
             if (cipher != null)
@@ -670,7 +670,7 @@ namespace Pelteza.Cryptography
             // Prepare Deriving Key
             PasswordDeriveBytes passkeyGenerator = new PasswordDeriveBytes(Core.ConvertToUnsecureString(password), new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
             byte[] key = passkeyGenerator.GetBytes(32);
-            byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryG");
+            byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryGo");
 
             try
             {
@@ -922,7 +922,7 @@ namespace Pelteza.Cryptography
             {
                 // Prepare Encrypt Bytes
                 byte[] sessionBytes = Encoding.ASCII.GetBytes(Core.ConvertToUnsecureString(sessionParams.EncryptionKey));
-                byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryG");
+                byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryGo");
                 EncryptParameters encryptParams = new EncryptParameters();
                 cipherBytes = Core.EncryptBytes(sourceBytes, sessionBytes, iv, encryptParams);
 
@@ -1014,7 +1014,7 @@ namespace Pelteza.Cryptography
                 InfoMessage(sessionParams.Log, Resource.INFO_SESDECRYPT_KEY);
 
                 // Prepare Decrypt <- Text
-                byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryG");
+                byte[] iv = Encoding.ASCII.GetBytes("RalriviaIsVeryGo");
                 EncryptParameters decryptParams = new EncryptParameters();
                 byte[] rawBytes = Core.DecryptBytes(chipherBytes, rawSessionBytes, iv, decryptParams);
                 // Logging Extra Info
