@@ -147,4 +147,63 @@ namespace Pelteza.Tests
             System.IO.File.Copy(Data.File(name + ".cer"), Path.Combine(Folder("AddressBook"), name + ".cer"), true);
         }
     }
+
+    /// <summary>Shows controls in a form and reaches their parts as the user does.</summary>
+    public static class Ui
+    {
+        public static Form Show(Control control)
+        {
+            Form form = new Form();
+            form.ClientSize = new System.Drawing.Size(640, 400);
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static T Part<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public static void Click(object owner, string button)
+        {
+            Part<ToolStripItem>(owner, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        public static void Select(ListView list, params int[] rows)
+        {
+            foreach (int row in rows)
+                list.Items[row].Selected = true;
+            Application.DoEvents();
+        }
+
+        /// <summary>Drops data on a control through its own DragEnter and DragDrop events.</summary>
+        public static void Drop(Control target, IDataObject data)
+        {
+            DragEventArgs e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            MethodInfo enter = typeof(Control).GetMethod("OnDragEnter", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo drop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance);
+            enter.Invoke(target, new object[] { e });
+            if (e.Effect != DragDropEffects.None)
+                drop.Invoke(target, new object[] { e });
+            Application.DoEvents();
+        }
+
+        public static IDataObject Files(params string[] files)
+        {
+            DataObject data = new DataObject();
+            data.SetData(DataFormats.FileDrop, files);
+            return data;
+        }
+
+        public static T Open<T>() where T : Form
+        {
+            T found = null;
+            Assert.True(Data.Until(() => (found = Application.OpenForms.OfType<T>().FirstOrDefault()) != null));
+            return found;
+        }
+    }
 }

@@ -11,9 +11,13 @@ using Pelteza.Common;
 using Pelteza.Helper;
 using Pelteza.Certificates.Helper;
 using Pelteza.MAPI.Helper;
+using Convertor = Pelteza.Cryptography.Core;
 
 namespace Pelteza.TCrypt.Controls
 {
+    // Inside this namespace the bare name MAPI would be the namespace Pelteza.MAPI.
+    using MAPI = Pelteza.MAPI.Helper.MAPI;
+
     public partial class CertificatesListControl : UserControl
     {
 
@@ -156,6 +160,7 @@ namespace Pelteza.TCrypt.Controls
             SetCertificateForSending(_myCertificate);
             if (_viewInOut)
             {
+                rtbInOut.Text = _exportCertificate;
                 SetInOutName();
                 tabCertificates.SelectedTab = pageInOut;
             }
@@ -250,6 +255,7 @@ namespace Pelteza.TCrypt.Controls
 
         private void tsbtInOutImport_Click(object sender, EventArgs e)
         {
+            _importCertificate = rtbInOut.Text;
             privateImportCertificate();
             InitControl();
         }
@@ -349,6 +355,7 @@ namespace Pelteza.TCrypt.Controls
 
         private void cmiImport_Click(object sender, EventArgs e)
         {
+            _importCertificate = rtbInOut.Text;
             privateImportCertificate();
             InitControl();
         }
@@ -861,10 +868,11 @@ namespace Pelteza.TCrypt.Controls
         private void ExportMyCertificate()
         {
             SetCertificateForSending(_myCertificate);
-            // With the text tab shown, its caption is set from the text box and the tab is
-            // selected; otherwise the export text is sent as a message.
+            // With the text tab shown, the text goes into its text box, its caption is set from
+            // that text and the tab is selected; otherwise the export text is sent as a message.
             if (_viewInOut)
             {
+                rtbInOut.Text = _exportCertificate;
                 SetInOutName();
                 tabCertificates.SelectedTab = pageInOut;
             }

@@ -48,11 +48,173 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Alice Demo.
+        /// </summary>
+        internal static string ALICE_NAME {
+            get {
+                return ResourceManager.GetString("ALICE_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 0D00A1.
+        /// </summary>
+        internal static string ALICE_SERIAL {
+            get {
+                return ResourceManager.GetString("ALICE_SERIAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bob Demo.
+        /// </summary>
+        internal static string BOB_NAME {
+            get {
+                return ResourceManager.GetString("BOB_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 0D00B2.
+        /// </summary>
+        internal static string BOB_SERIAL {
+            get {
+                return ResourceManager.GetString("BOB_SERIAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DEMO CA.
+        /// </summary>
+        internal static string CERT_ISSUER {
+            get {
+                return ResourceManager.GetString("CERT_ISSUER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cer.
+        /// </summary>
+        internal static string CERTFILE_EXT_CER {
+            get {
+                return ResourceManager.GetString("CERTFILE_EXT_CER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Charlie Demo.
+        /// </summary>
+        internal static string CHARLIE_NAME {
+            get {
+                return ResourceManager.GetString("CHARLIE_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 0D00C3.
+        /// </summary>
+        internal static string CHARLIE_SERIAL {
+            get {
+                return ResourceManager.GetString("CHARLIE_SERIAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to MyCertificateMail.txt.
+        /// </summary>
+        internal static string EMAIL_MYCERT_BODYTEXT {
+            get {
+                return ResourceManager.GetString("EMAIL_MYCERT_BODYTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to My certificate.
+        /// </summary>
+        internal static string EMAIL_MYCERT_TITLE {
+            get {
+                return ResourceManager.GetString("EMAIL_MYCERT_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to add the certificate. Error: .
+        /// </summary>
+        internal static string ERROR_ADD_FRIEND {
+            get {
+                return ResourceManager.GetString("ERROR_ADD_FRIEND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to change the personal certificate. Error: .
+        /// </summary>
+        internal static string ERROR_CHANGE_MY {
+            get {
+                return ResourceManager.GetString("ERROR_CHANGE_MY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This certificate can not be used in demo mode..
+        /// </summary>
+        internal static string ERROR_DEMO_MODE {
+            get {
+                return ResourceManager.GetString("ERROR_DEMO_MODE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Error.
         /// </summary>
         internal static string ERROR_TITLE {
             get {
                 return ResourceManager.GetString("ERROR_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Certificate.
+        /// </summary>
+        internal static string INOUT_TEXT_CERTIFICATE {
+            get {
+                return ResourceManager.GetString("INOUT_TEXT_CERTIFICATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Session keys.
+        /// </summary>
+        internal static string INOUT_TEXT_ENKEYS {
+            get {
+                return ResourceManager.GetString("INOUT_TEXT_ENKEYS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Input/Output.
+        /// </summary>
+        internal static string INOUT_TEXT_NONE {
+            get {
+                return ResourceManager.GetString("INOUT_TEXT_NONE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save the certificate in the address book?.
+        /// </summary>
+        internal static string MSG_CERT_SAVE {
+            get {
+                return ResourceManager.GetString("MSG_CERT_SAVE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Certificate.
+        /// </summary>
+        internal static string MSG_CERT_TITLE {
+            get {
+                return ResourceManager.GetString("MSG_CERT_TITLE", resourceCulture);
             }
         }
         
@@ -66,12 +228,75 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Unable to import the certificate..
+        /// </summary>
+        internal static string MSG_ERROR_CERT_IMPORT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_CERT_IMPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to send the personal certificate. Error: .
+        /// </summary>
+        internal static string MSG_ERROR_MY_EMAIL {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_MY_EMAIL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The text of the mail is not found: .
+        /// </summary>
+        internal static string MSG_ERROR_NOBODYTEXT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_NOBODYTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the text?.
+        /// </summary>
+        internal static string MSG_QUESTION_DELETE {
+            get {
+                return ResourceManager.GetString("MSG_QUESTION_DELETE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Question.
+        /// </summary>
+        internal static string MSG_QUESTION_TITLE {
+            get {
+                return ResourceManager.GetString("MSG_QUESTION_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The certificate is already in the address book..
+        /// </summary>
+        internal static string MSG_WARN_ALREADYEXIST {
+            get {
+                return ResourceManager.GetString("MSG_WARN_ALREADYEXIST", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap reload {
             get {
                 object obj = ResourceManager.GetObject("reload", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (none).
+        /// </summary>
+        internal static string STR_NONE {
+            get {
+                return ResourceManager.GetString("STR_NONE", resourceCulture);
             }
         }
         
