@@ -15,10 +15,14 @@ namespace Pelteza.Example
             Application.EnableVisualStyles();
             Form form = new Form();
             form.Text = "Pelteza";
-            form.ClientSize = new System.Drawing.Size(640, 400);
+            form.ClientSize = new System.Drawing.Size(640, 760);
             CertificatesListControl certificates = new CertificatesListControl();
-            certificates.Dock = DockStyle.Fill;
+            certificates.Dock = DockStyle.Top;
+            certificates.Height = 320;
             certificates.ViewInOut = true;
+            ProtectedImageControl image = new ProtectedImageControl();
+            image.Dock = DockStyle.Fill;
+            form.Controls.Add(image);
             form.Controls.Add(certificates);
             Application.Run(form);
         }

@@ -121,11 +121,15 @@ namespace Pelteza.Tests
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "certs", store);
         }
 
+        /// <summary>Empties the stores, and the private keys that certmgr installed beside them.</summary>
         public static void Clear()
         {
             foreach (string store in new[] { "My", "AddressBook", "TrustedPeople" })
                 foreach (string file in Directory.GetFiles(Folder(store)))
                     System.IO.File.Delete(file);
+            string keys = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
+            if (Directory.Exists(keys))
+                Directory.Delete(keys, true);
         }
 
         /// <summary>Installs a PFX with its private key into My, as a user does with certmgr.</summary>

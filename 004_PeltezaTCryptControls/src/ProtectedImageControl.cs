@@ -379,8 +379,9 @@ namespace Pelteza.TCrypt.Controls
                 //Get file name - last segment of the url
                 String inputFileName = url.Segments[url.Segments.Length - 1];
 
-                //Temp file path
-                _tempFile = System.IO.Path.GetTempPath() + "\\" + inputFileName;
+                //Temp file path. Combined rather than joined with "\\", since the picture is read
+                //by GDI+, which takes the path as it is on every platform.
+                _tempFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), inputFileName);
 
                 //Download the image
                 webClient.DownloadFileAsync(url, _tempFile);
@@ -627,11 +628,12 @@ namespace Pelteza.TCrypt.Controls
                     if (verifiedContent != null && selectedCertificates.Count > 0 && _isSignatureOK)
                     {
                         Cryptography.SignParameters signParameters = new Cryptography.SignParameters();
-                        signParameters.SignCertificate = selectedCertificates[0];
+                        signParameters.VerifyCertificate = selectedCertificates[0];
                         // The signature alone is not enough here. The image part must match the
                         // signed content under the first signer's certificate before the author is
-                        // accepted.
+                        // accepted, and before the signature is shown as good.
                         var isVerified = Cryptography.Core.VerifyBytesSignature(_demoImage, verifiedContent, signParameters);
+                        _isSignatureOK = isVerified;
                         if (isVerified)
                         {
                             _authorCertificate = selectedCertificates[0];
@@ -653,7 +655,8 @@ namespace Pelteza.TCrypt.Controls
                 if (_imageType == Pelteza.Helper.ProtectedImages.Type.JPEGENSIGN)
                 {
                     ProgressMessageHandler_Message(0, 0, Resources.STATUS_PROTECTEDJPEG_EXTRACTCONTENT);
-                    var view = Cryptography.Core.ViewSignedCms(_cmsFromImage);
+                    // The signed CMS is the one that decryption gave.
+                    var view = Cryptography.Core.ViewSignedCms(_decryptedCms);
                     verifiedContent = view.Content;
                     description = view.Descriptions[0];
                     var signerName = view.Names[0];

@@ -120,6 +120,52 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The image is encrypted for the certificates with the serial numbers:.
+        /// </summary>
+        internal static string DECRYPT_SERIALS {
+            get {
+                return ResourceManager.GetString("DECRYPT_SERIALS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A personal certificate can decrypt this image..
+        /// </summary>
+        internal static string DECRYPT_STATUS_CAN {
+            get {
+                return ResourceManager.GetString("DECRYPT_STATUS_CAN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No personal certificate can decrypt this image..
+        /// </summary>
+        internal static string DECRYPT_STATUS_CANNOT {
+            get {
+                return ResourceManager.GetString("DECRYPT_STATUS_CANNOT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The image is not encrypted..
+        /// </summary>
+        internal static string DECRYPT_STATUS_SOURCE {
+            get {
+                return ResourceManager.GetString("DECRYPT_STATUS_SOURCE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap download {
+            get {
+                object obj = ResourceManager.GetObject("download", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to MyCertificateMail.txt.
         /// </summary>
         internal static string EMAIL_MYCERT_BODYTEXT {
@@ -174,6 +220,163 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ErrorRestoreImage {
+            get {
+                object obj = ResourceManager.GetObject("ErrorRestoreImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap export1 {
+            get {
+                object obj = ResourceManager.GetObject("export1", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bitmap images (*.bmp)|*.bmp.
+        /// </summary>
+        internal static string FILE_FILTER_SAVE_BMP {
+            get {
+                return ResourceManager.GetString("FILE_FILTER_SAVE_BMP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JPEG images (*.jpg)|*.jpg.
+        /// </summary>
+        internal static string FILE_FILTER_SAVE_JPEG {
+            get {
+                return ResourceManager.GetString("FILE_FILTER_SAVE_JPEG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PNG images (*.png)|*.png.
+        /// </summary>
+        internal static string FILE_FILTER_SAVE_PNG {
+            get {
+                return ResourceManager.GetString("FILE_FILTER_SAVE_PNG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TIFF images (*.tif)|*.tif.
+        /// </summary>
+        internal static string FILE_FILTER_SAVE_TIFF {
+            get {
+                return ResourceManager.GetString("FILE_FILTER_SAVE_TIFF", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bmp.
+        /// </summary>
+        internal static string FILETYPE_BMP {
+            get {
+                return ResourceManager.GetString("FILETYPE_BMP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to gif.
+        /// </summary>
+        internal static string FILETYPE_GIF {
+            get {
+                return ResourceManager.GetString("FILETYPE_GIF", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to jpeg.
+        /// </summary>
+        internal static string FILETYPE_JPEG {
+            get {
+                return ResourceManager.GetString("FILETYPE_JPEG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to jpg.
+        /// </summary>
+        internal static string FILETYPE_JPG {
+            get {
+                return ResourceManager.GetString("FILETYPE_JPG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to png.
+        /// </summary>
+        internal static string FILETYPE_PNG {
+            get {
+                return ResourceManager.GetString("FILETYPE_PNG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Encrypted image.
+        /// </summary>
+        internal static string GBMAIN_ENCRYPTED {
+            get {
+                return ResourceManager.GetString("GBMAIN_ENCRYPTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Encrypted and signed image.
+        /// </summary>
+        internal static string GBMAIN_ENSIGNED {
+            get {
+                return ResourceManager.GetString("GBMAIN_ENSIGNED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Signed image.
+        /// </summary>
+        internal static string GBMAIN_SIGNED {
+            get {
+                return ResourceManager.GetString("GBMAIN_SIGNED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Image.
+        /// </summary>
+        internal static string GBMAIN_SOURCE {
+            get {
+                return ResourceManager.GetString("GBMAIN_SOURCE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap image {
+            get {
+                object obj = ResourceManager.GetObject("image", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap info {
+            get {
+                object obj = ResourceManager.GetObject("info", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Certificate.
         /// </summary>
         internal static string INOUT_TEXT_CERTIFICATE {
@@ -201,6 +404,24 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Author's certificate.
+        /// </summary>
+        internal static string LINKNAME_CERTIFICATE {
+            get {
+                return ResourceManager.GetString("LINKNAME_CERTIFICATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author's rights.
+        /// </summary>
+        internal static string LINKNAME_DRB {
+            get {
+                return ResourceManager.GetString("LINKNAME_DRB", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Save the certificate in the address book?.
         /// </summary>
         internal static string MSG_CERT_SAVE {
@@ -215,6 +436,15 @@ namespace Pelteza.TCrypt.Controls.Properties {
         internal static string MSG_CERT_TITLE {
             get {
                 return ResourceManager.GetString("MSG_CERT_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Downloaded {0} of {1} bytes.
+        /// </summary>
+        internal static string MSG_DOWNLOADED {
+            get {
+                return ResourceManager.GetString("MSG_DOWNLOADED", resourceCulture);
             }
         }
         
@@ -237,6 +467,15 @@ namespace Pelteza.TCrypt.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Unable to export the image. Error: .
+        /// </summary>
+        internal static string MSG_ERROR_EXPORT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_EXPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unable to send the personal certificate. Error: .
         /// </summary>
         internal static string MSG_ERROR_MY_EMAIL {
@@ -251,6 +490,42 @@ namespace Pelteza.TCrypt.Controls.Properties {
         internal static string MSG_ERROR_NOBODYTEXT {
             get {
                 return ResourceManager.GetString("MSG_ERROR_NOBODYTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to decrypt the image. Error: .
+        /// </summary>
+        internal static string MSG_ERROR_RESTORE {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_RESTORE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to download from this URL. Error: .
+        /// </summary>
+        internal static string MSG_ERROR_URL {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_URL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to verify the image. Error: .
+        /// </summary>
+        internal static string MSG_ERROR_VERIFY {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_VERIFY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The operation was cancelled..
+        /// </summary>
+        internal static string MSG_PROCESS_CANCEL {
+            get {
+                return ResourceManager.GetString("MSG_PROCESS_CANCEL", resourceCulture);
             }
         }
         
@@ -284,10 +559,74 @@ namespace Pelteza.TCrypt.Controls.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap opened {
+            get {
+                object obj = ResourceManager.GetObject("opened", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap reload {
             get {
                 object obj = ResourceManager.GetObject("reload", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysing the image.
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_ANALYZE {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_ANALYZE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Decoding the image.
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_DECODE {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_DECODE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Decrypting the image.
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_DECRYPT {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_DECRYPT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting the image to .
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_EXPORT {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_EXPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Extracting the signed content.
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_EXTRACTCONTENT {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_EXTRACTCONTENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Opening the image.
+        /// </summary>
+        internal static string STATUS_PROTECTEDJPEG_OPEN {
+            get {
+                return ResourceManager.GetString("STATUS_PROTECTEDJPEG_OPEN", resourceCulture);
             }
         }
         
@@ -297,6 +636,61 @@ namespace Pelteza.TCrypt.Controls.Properties {
         internal static string STR_NONE {
             get {
                 return ResourceManager.GetString("STR_NONE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap trash {
+            get {
+                object obj = ResourceManager.GetObject("trash", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The signature is not valid..
+        /// </summary>
+        internal static string VERIFY_SIGNATURE_BAD {
+            get {
+                return ResourceManager.GetString("VERIFY_SIGNATURE_BAD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The signature is valid..
+        /// </summary>
+        internal static string VERIFY_SIGNATURE_OK {
+            get {
+                return ResourceManager.GetString("VERIFY_SIGNATURE_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The signature is not verified yet..
+        /// </summary>
+        internal static string VERIFY_SIGNATURE_UNKNOWN {
+            get {
+                return ResourceManager.GetString("VERIFY_SIGNATURE_UNKNOWN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Decrypt the image to verify its signature..
+        /// </summary>
+        internal static string VERIFY_STATUS_DECRYPT {
+            get {
+                return ResourceManager.GetString("VERIFY_STATUS_DECRYPT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The image is not signed..
+        /// </summary>
+        internal static string VERIFY_STATUS_SOURCE {
+            get {
+                return ResourceManager.GetString("VERIFY_STATUS_SOURCE", resourceCulture);
             }
         }
         
