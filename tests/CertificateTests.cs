@@ -1,12 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.Threading;
 using System.Windows.Forms;
 using Pelteza.Certificates.Helper;
 using Xunit;
@@ -18,14 +15,6 @@ namespace Pelteza.Tests
         public CertificateTests()
         {
             Stores.Clear();
-        }
-
-        private static SecureString Secure(string text)
-        {
-            SecureString s = new SecureString();
-            foreach (char c in text)
-                s.AppendChar(c);
-            return s;
         }
 
         [Fact]
@@ -94,10 +83,10 @@ namespace Pelteza.Tests
             Assert.Equal(Data.Cer("carol").SerialNumber, CertificateHelper.CertificateImportFromBase64(cer).SerialNumber);
 
             string pfx = Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.pfx")));
-            Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Secure(Data.Password)).HasPrivateKey);
+            Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Data.Secure(Data.Password)).HasPrivateKey);
             using (Dialogs dialogs = new Dialogs(DialogResult.OK, Dialogs.Password(Data.Password)))
             {
-                Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Secure("wrong")).HasPrivateKey);
+                Assert.True(CertificateHelper.CertificateImportPersonalFromBase64(pfx, Data.Secure("wrong")).HasPrivateKey);
                 Assert.Empty(dialogs.Seen);
             }
         }
@@ -105,26 +94,9 @@ namespace Pelteza.Tests
         [Fact]
         public void Download_fetches_and_imports_a_cer()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using (HttpListener listener = new HttpListener())
-            {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
-                Thread server = new Thread(() =>
-                {
-                    HttpListenerContext context = listener.GetContext();
-                    byte[] body = File.ReadAllBytes(Data.File("alice.cer"));
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                });
-                server.Start();
-                X509Certificate2 cert = CertificateHelper.CertificateDownload("http://127.0.0.1:" + port + "/certs/alice.cer");
-                server.Join();
-                Assert.Equal(Data.Cer("alice").SerialNumber, cert.SerialNumber);
-            }
+            X509Certificate2 cert = null;
+            Data.Serve(File.ReadAllBytes(Data.File("alice.cer")), address => cert = CertificateHelper.CertificateDownload(address + "certs/alice.cer"));
+            Assert.Equal(Data.Cer("alice").SerialNumber, cert.SerialNumber);
             using (Dialogs dialogs = new Dialogs(DialogResult.OK))
             {
                 Assert.Null(CertificateHelper.CertificateDownload("not a url"));
@@ -166,7 +138,7 @@ namespace Pelteza.Tests
             StoreHelper.StoreRemoveCertificateFromPersonal(bob);
             Assert.False(StoreHelper.StoreIsInPersonal(bob));
 
-            StoreHelper.StoreSaveCertificateInPersonal(Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.pfx"))), Secure(Data.Password));
+            StoreHelper.StoreSaveCertificateInPersonal(Convert.ToBase64String(File.ReadAllBytes(Data.File("carol.pfx"))), Data.Secure(Data.Password));
             Assert.True(StoreHelper.StoreIsInPersonal(Data.Cer("carol")));
 
             Stores.InstallPersonal("alice");

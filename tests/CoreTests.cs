@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
@@ -18,14 +17,6 @@ namespace Pelteza.Tests
         public CoreTests()
         {
             Stores.Clear();
-        }
-
-        private static SecureString Secure(string text)
-        {
-            SecureString s = new SecureString();
-            foreach (char c in text)
-                s.AppendChar(c);
-            return s;
         }
 
         private static CmsParameters Signing(string who, string name, string description)
@@ -137,9 +128,9 @@ namespace Pelteza.Tests
                 Assert.StartsWith("CIPHERRJN:", cipher);
                 Assert.Equal("secret text", Core.DecryptText(cipher, key, iv, p));
 
-                string withPassword = Core.EncryptText("secret text", Secure("pass"), p);
-                Assert.Equal("secret text", Core.DecryptText(withPassword, Secure("pass"), p));
-                Assert.Throws<Exception>(() => Core.DecryptText(withPassword, Secure("other"), p));
+                string withPassword = Core.EncryptText("secret text", Data.Secure("pass"), p);
+                Assert.Equal("secret text", Core.DecryptText(withPassword, Data.Secure("pass"), p));
+                Assert.Throws<Exception>(() => Core.DecryptText(withPassword, Data.Secure("other"), p));
             }
             EncryptParameters b = new EncryptParameters();
             byte[] encrypted = Core.EncryptBytes(Message, key, iv, b);
@@ -175,7 +166,7 @@ namespace Pelteza.Tests
         {
             SessionKeysParameters p = new SessionKeysParameters();
             p.RecipientCertificates = new X509Certificate2Collection(new[] { Data.Cer("alice"), Data.Cer("bob") });
-            p.EncryptionKey = Secure("0123456789abcdef0123456789abcdef");
+            p.EncryptionKey = Data.Secure("0123456789abcdef0123456789abcdef");
             p.DecryptCertificate = null;
             string keys = null;
             byte[] cipherBytes = Core.EncryptBytesSessionKey(Message, p, ref keys);
@@ -208,7 +199,7 @@ namespace Pelteza.Tests
             Assert.Equal("abc" + nl + "def" + nl + "g" + nl, Core.SplitStringByLength("abcdefg", 3));
             Assert.Equal("abcdefg", Core.SplitStringByLength("abcdefg", 0));
             Assert.Equal("abcd", Core.TrimStringByLength("a b" + nl + "c d"));
-            Assert.Equal("pass", Core.ConvertToUnsecureString(Secure("pass")));
+            Assert.Equal("pass", Core.ConvertToUnsecureString(Data.Secure("pass")));
             Assert.Throws<ArgumentNullException>(() => Core.BytesToHex(new byte[0]));
         }
 

@@ -4,12 +4,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Pelteza.Cryptography;
 using Pelteza.Helper;
@@ -150,28 +147,12 @@ namespace Pelteza.Tests
         [Fact]
         public void A_picture_downloads_from_its_url()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using (HttpListener listener = new HttpListener())
+            Data.Serve(Jpeg(30, 15), address =>
             {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
-                Thread server = new Thread(() =>
-                {
-                    HttpListenerContext context = listener.GetContext();
-                    byte[] body = Jpeg(30, 15);
-                    context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                });
-                server.Start();
-                Part<ToolStripTextBox>("tbUrl").Text = "http://127.0.0.1:" + port + "/pictures/" + Guid.NewGuid().ToString("N") + ".jpg";
+                Part<ToolStripTextBox>("tbUrl").Text = address + "pictures/" + Guid.NewGuid().ToString("N") + ".jpg";
                 Ui.Click(_control, "tsbtDownload");
                 Assert.True(Data.Until(() => Part<PictureBox>("pbMain").Image != null && Part<processForm>("_processForm") == null));
-                server.Join();
-            }
+            });
             AssertSource(new Size(30, 15));
         }
 

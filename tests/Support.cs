@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -100,7 +102,42 @@ namespace Pelteza.Tests
             return new X509Certificate2(File(name + ".pfx"), Password, X509KeyStorageFlags.Exportable);
         }
 
-        /// <summary>Waits, pumping messages, until the condition holds or ten seconds pass.</summary>
+        public static System.Security.SecureString Secure(string text)
+        {
+            System.Security.SecureString s = new System.Security.SecureString();
+            foreach (char c in text)
+                s.AppendChar(c);
+            return s;
+        }
+
+        /// <summary>
+        /// Serves one request on 127.0.0.1 with the body given, while act runs with the server's
+        /// address ("http://127.0.0.1:PORT/").
+        /// </summary>
+        public static void Serve(byte[] body, Action<string> act)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(address);
+                listener.Start();
+                Thread server = new Thread(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                server.Start();
+                act(address);
+                server.Join();
+            }
+        }
+
+                /// <summary>Waits, pumping messages, until the condition holds or ten seconds pass.</summary>
         public static bool Until(Func<bool> condition)
         {
             Stopwatch watch = Stopwatch.StartNew();
