@@ -208,9 +208,12 @@ namespace Pelteza.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
+        /// <summary>Clicks an item as a user can: Mono's PerformClick fires even on a disabled or hidden one.</summary>
         public static void Click(object owner, string button)
         {
-            Part<ToolStripItem>(owner, button).PerformClick();
+            ToolStripItem item = Part<ToolStripItem>(owner, button);
+            Assert.True(item.Enabled && item.Visible, button + " is not enabled and visible");
+            item.PerformClick();
             Application.DoEvents();
         }
 
