@@ -261,6 +261,7 @@ namespace Pelteza.Tests
             foreach (var format in formats)
             {
                 string path = Path.Combine(_dir, format.Item2);
+                Part<ToolStripDropDownButton>("tsbtExport").ShowDropDown();
                 using (new Dialogs(DialogResult.OK, SaveAs(path)))
                     Click(format.Item1);
                 using (System.Drawing.Image saved = System.Drawing.Image.FromFile(path))
@@ -269,6 +270,14 @@ namespace Pelteza.Tests
                     Assert.Equal(new Size(32, 24), saved.Size);
                 }
             }
+
+            // The rights belong to the verified picture: a new one and an empty box have none.
+            Load(SignedImage("next.jpg", "{\"Export\":true}"));
+            Assert.False(Enabled("tsbtExport"));
+            Click("tsbtVerify");
+            Assert.True(Enabled("tsbtExport"));
+            Click("tsbtClear");
+            Assert.False(Enabled("tsbtExport"));
         }
     }
 }

@@ -758,10 +758,12 @@ namespace Pelteza.TCrypt.Controls
                     ext == "." + Resources.FILETYPE_BMP.ToUpper())
                 {
                     pbMain.Image = null;
-                    // The verification flags are reset before the worker starts, so a new image is
-                    // never shown as verified.
+                    // The verification flags and the author's rights are reset before the worker
+                    // starts, so a new image is never shown as verified.
                     _isSignatureOK = false;
                     _isVerify = false;
+                    _authorDrb = null;
+                    _authorCertificate = null;
                     _inputFileName = file;
                     _processForm = new processForm();
                     _processForm.Show();
@@ -979,10 +981,13 @@ namespace Pelteza.TCrypt.Controls
             tbSignStatus.Controls.Remove(certificateLink);
             tbSignStatus.Controls.Remove(drbLink);
 
-            // An empty picture box always maps to MAIN, whatever type was detected before.
+            // An empty picture box always maps to MAIN, whatever type was detected before, and has
+            // no author.
             if (pbMain.Image == null)
             {
                 _imageType = Pelteza.Helper.ProtectedImages.Type.MAIN;
+                _authorDrb = null;
+                _authorCertificate = null;
             }
 
             String names = "";
@@ -1113,8 +1118,8 @@ namespace Pelteza.TCrypt.Controls
                     break;
             }
 
-            // Export follows the author's rights from the last verification and stays off when no
-            // rights are known.
+            // Export follows the author's rights from the shown picture's verification and stays off
+            // when no rights are known.
             if (_authorDrb != null)
             {
                 tsbtExport.Enabled = cmiExport.Enabled = _authorDrb.Export;
