@@ -60,14 +60,10 @@ namespace Pelteza.TCrypt.Controls
 
         private void btOK_Click(object sender, EventArgs e)
         {
-            if (_mode == (int)CertificateStoreListControl.VIEWMODE.PERSONAL)
-            {
-                CertificatesListControl._personalCertificate = storeList.PersonalCertificate;
-            }
-            else if (_mode == (int)CertificateStoreListControl.VIEWMODE.OTHER)
-            {
-                CertificatesListControl._otherPeopleCertificates = storeList.OtherPeopleCertificates;
-            }
+            // Both values are handed over, so an earlier pick of the other mode is not applied
+            // again; the list that the mode hides gives none.
+            CertificatesListControl._personalCertificate = storeList.PersonalCertificate;
+            CertificatesListControl._otherPeopleCertificates = storeList.OtherPeopleCertificates;
             TcryptMessages.SendStoreMessage(_guid);
             this.Close();
         }
