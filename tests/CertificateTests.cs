@@ -24,6 +24,8 @@ namespace Pelteza.Tests
             Assert.Equal("Alice", CertificateHelper.GetCertificateOwnerName(alice));
             Assert.Equal("alice@example.org", CertificateHelper.GetCertificateEmail(alice));
             Assert.Equal("Sofia,Sofia-grad,BG", CertificateHelper.GetCertificateAddress(alice));
+            // Frida's name ends with her country, which has no comma after it.
+            Assert.Equal("Graz,Steiermark,AT", CertificateHelper.GetCertificateAddress(Data.Cer("frida")));
             Assert.Equal("Test CA", CertificateHelper.GetCertificateIssuerName(alice));
             // The friendly name is the platform's own: Mono has none for the e-mail usage.
             Assert.Equal(new Oid("1.3.6.1.5.5.7.3.4").FriendlyName ?? "", CertificateHelper.GetCertificateKeyUsage(alice));

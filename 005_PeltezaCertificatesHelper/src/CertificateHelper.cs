@@ -70,7 +70,7 @@ namespace Pelteza.Certificates.Helper
                 {
                     if (item.Contains("E="))
                     {
-                        return item.Substring(2, item.Length - 3);
+                        return item.Substring(2).TrimEnd(',');
                     }
                 }
             }
@@ -97,19 +97,19 @@ namespace Pelteza.Certificates.Helper
                 string[] items = sub.Split(' ');
                 foreach (string item in items)
                 {
-                    // A later match overwrites an earlier one. The same Substring rule applies:
-                    // "L=Sofia," gives "Sofia".
+                    // A later match overwrites an earlier one. The marker and a trailing comma are
+                    // cut: "L=Sofia," gives "Sofia", and a last "C=BG" gives "BG".
                     if (item.Contains("L="))
                     {
-                        L = item.Substring(2, item.Length - 3);
+                        L = item.Substring(2).TrimEnd(',');
                     }
                     if (item.Contains("S=")) 
                     {
-                        S = item.Substring(2, item.Length - 3);
+                        S = item.Substring(2).TrimEnd(',');
                     }
                     if (item.Contains("C="))
                     {
-                        C = item.Substring(2, item.Length - 3);
+                        C = item.Substring(2).TrimEnd(',');
                     }
                 }
                 // A part that is not found stays empty, so the result always holds two commas,
