@@ -81,6 +81,7 @@ namespace Pelteza.TCrypt.Controls
 				{
 				}
 			}
+			tsbtView.Enabled = cmiView.Enabled = ((lwPersonal.SelectedItems.Count > 0) || (lwOther.SelectedItems.Count > 0));
 		}
 
 		private void lwOther_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -109,6 +110,7 @@ namespace Pelteza.TCrypt.Controls
 					}
 				}
 			}
+			tsbtView.Enabled = cmiView.Enabled = ((lwPersonal.SelectedItems.Count > 0) || (lwOther.SelectedItems.Count > 0));
 		}
 
 		private void tsbtReload_Click(object sender, EventArgs e)
