@@ -413,7 +413,8 @@ namespace Pelteza.TCrypt.Controls
                                 }
                                 else
                                 {
-                                    cert = StoreHelper.StoreGetBySerial(text);
+                                    // The store list drags serials each followed by ':'.
+                                    cert = StoreHelper.StoreGetBySerial(text.TrimEnd(':'));
                                 }
 
                             }
