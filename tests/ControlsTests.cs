@@ -44,8 +44,10 @@ namespace Pelteza.Tests
                 Ui.Click(control, "tsbtReload");
                 Assert.Equal(new[] { "Bob", "Carol" }, Names(other).OrderBy(n => n).ToArray());
 
+                Assert.False(Ui.Part<ToolStripItem>(control, "tsbtView").Enabled);
                 Ui.Select(personal, 0);
                 Assert.Equal(Data.Cer("alice").SerialNumber, control.PersonalCertificate.SerialNumber);
+                Assert.True(Ui.Part<ToolStripItem>(control, "tsbtView").Enabled && Ui.Part<ToolStripItem>(control, "cmiView").Enabled);
                 Ui.Part<TabControl>(control, "tabStore").SelectedIndex = 1;
                 Ui.Select(other, 0, 1);
                 Assert.Equal(2, control.OtherPeopleCertificates.Count);
@@ -145,6 +147,10 @@ namespace Pelteza.Tests
             Ui.Click(_control, "tsbtMyDelete");
             Assert.Null(_control.MyCertificate);
             Assert.Equal("(none)", Ui.Part<ListView>(_control, "lwMy").Items[0].Text);
+
+            // The store list drags a personal row as its serial followed by ':'.
+            Ui.Drop(Ui.Part<ListView>(_control, "lwMy"), new DataObject(DataFormats.Text, Data.Cer("alice").SerialNumber + ":"));
+            Assert.Equal(Data.Cer("alice").SerialNumber, _control.MyCertificate.SerialNumber);
         }
 
         [Fact]
@@ -196,6 +202,15 @@ namespace Pelteza.Tests
             Ui.Select(Friends, 0);
             Ui.Click(_control, "tsbtFriendsRemove");
             Assert.Equal(new[] { kept }, Serials(_control.FriendsCertificates));
+
+            // A personal change through the store form does not bring the removed friend back.
+            Stores.InstallPersonal("alice");
+            ShowPage("pageMy");
+            Ui.Click(_control, "tsbtMyChange");
+            PickInStoreForm("lwPersonal", 0);
+            Assert.Equal(Data.Cer("alice").SerialNumber, _control.MyCertificate.SerialNumber);
+            Assert.Equal(new[] { kept }, Serials(_control.FriendsCertificates));
+            ShowPage("pageFriends");
 
             Ui.Click(_control, "tsbtFriendsRemoveAll");
             Assert.Empty(_control.FriendsCertificates);
