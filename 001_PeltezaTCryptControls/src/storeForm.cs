@@ -11,7 +11,6 @@ namespace Pelteza.TCrypt.Controls
     /// </summary>
     public class storeForm : Form
     {
-        private int _mode;
         private Guid _guid;
         private CertificateStoreListControl storeList;
         private Button btOK;
@@ -19,7 +18,6 @@ namespace Pelteza.TCrypt.Controls
 
         public storeForm(int mode, Guid guid)
         {
-            _mode = mode;
             _guid = guid;
             // The control reads the static view mode while it is built.
             CertificateStoreListControl._viewMode = mode;
