@@ -199,8 +199,34 @@ namespace Pelteza.Tests
             control.Dock = DockStyle.Fill;
             form.Controls.Add(control);
             form.Show();
+            // Mono's own context posts to the thread that used Windows Forms first, and xunit may run a test on
+            // another one, where a BackgroundWorker's completion would never arrive: posts go to this form instead.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext earlier = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new FormContext(form));
+            form.Disposed += (s, e) => SynchronizationContext.SetSynchronizationContext(earlier);
             Application.DoEvents();
             return form;
+        }
+
+        private sealed class FormContext : SynchronizationContext
+        {
+            private readonly Form _form;
+
+            public FormContext(Form form)
+            {
+                _form = form;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _form.BeginInvoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         public static T Part<T>(object owner, string name)
