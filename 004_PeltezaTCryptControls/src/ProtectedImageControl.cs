@@ -418,6 +418,12 @@ namespace Pelteza.TCrypt.Controls
                         _backgroundWorker.DoWork += new DoWorkEventHandler(RestoreBackgroundWorker_DoWork);
                         _backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RestoreBackgroundWorker_RunWorkerCompleted);
                     }
+                    else
+                    {
+                        // No completion handler will clear the progress form.
+                        _processForm.Hide();
+                        _processForm = null;
+                    }
 
                     _backgroundWorker.RunWorkerAsync(false);
                 }
@@ -482,11 +488,11 @@ namespace Pelteza.TCrypt.Controls
                                 // The decoded image is copied into a new Bitmap because an Image
                                 // from FromStream needs its stream to stay open. The copy stays
                                 // valid after the stream is closed below.
-                                pbMain.Image = new Bitmap(System.Drawing.Image.FromStream(imageStream));
+                                ShowImage(new Bitmap(System.Drawing.Image.FromStream(imageStream)));
                                 imageStream.Flush();
                                 imageStream.Close();
                             }
-                            else pbMain.Image = Resources.ErrorRestoreImage;
+                            else ShowImage(Resources.ErrorRestoreImage);
                             break;
                         //Encrypted and signed Jpeg
                         case Pelteza.Helper.ProtectedImages.Type.JPEGENSIGN:
@@ -503,23 +509,23 @@ namespace Pelteza.TCrypt.Controls
                                     ProgressMessageHandler_Message(0, 0, Resources.STATUS_PROTECTEDJPEG_DECODE);
                                     // Decode image from data
                                     MemoryStream imageStream = new MemoryStream(_image);
-                                    pbMain.Image = new Bitmap(System.Drawing.Image.FromStream(imageStream));
+                                    ShowImage(new Bitmap(System.Drawing.Image.FromStream(imageStream)));
                                     imageStream.Flush();
                                     imageStream.Close();
                                 }
                             }
                             else
-                                pbMain.Image = Resources.ErrorRestoreImage;
+                                ShowImage(Resources.ErrorRestoreImage);
                             break;
                     }
                 }
                 else
-                    pbMain.Image = Resources.ErrorRestoreImage;
+                    ShowImage(Resources.ErrorRestoreImage);
             }
             catch (Exception ex)
             {
                 Helper.UserMessage.ErrorMessage(ex.Message);
-                pbMain.Image = Resources.ErrorRestoreImage;
+                ShowImage(Resources.ErrorRestoreImage);
             }
         }
 
@@ -568,20 +574,30 @@ namespace Pelteza.TCrypt.Controls
             if (loadImage == true)
             {
                 // A Bitmap created from a path keeps the file open for as long as the bitmap
-                // lives.
+                // lives, so the previous one, no longer shown, is disposed.
+                if (_mainLoadedImage != null)
+                    _mainLoadedImage.Dispose();
                 _mainLoadedImage = new Bitmap(_inputFileName);
 
                 //Заполняем первичный буфер
                 _image_array = Utils.Fill_Image_Buffer(_mainLoadedImage);
             }
 
-            pbMain.Image = _mainLoadedImage;
+            ShowImage(_mainLoadedImage);
             _originalDimension = new Point(_mainLoadedImage.Width, _mainLoadedImage.Height);
             _actualDimension = Utils.GetActualDimension(_originalDimension);
 
             // Detection runs after the picture is shown. The completion handler then sets the
             // controls from the detected type.
             IsImageEncryptedSigned(_inputFileName);
+        }
+
+        /// <summary>
+        /// Workers show a picture through this, on the picture box's own thread.
+        /// </summary>
+        private void ShowImage(System.Drawing.Image image)
+        {
+            pbMain.Invoke((MethodInvoker)delegate { pbMain.Image = image; });
         }
 
         private void ImageLoadBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -720,16 +736,17 @@ namespace Pelteza.TCrypt.Controls
             {
                 _processForm.lbProcess.Text = "";
                 _processForm.tbProcessName.Text = name;
-                _processForm.pgbProcess.Maximum = (int)processedAll;
-                // The step is one percent of the total; for example, 10000 bytes gives a step of
-                // 100.
-                _processForm.pgbProcess.Step = ((int)processedAll) / 100;
-                _processForm.pgbProcess.Value = (int)processed;
                 try
                 {
+                    _processForm.pgbProcess.Maximum = (int)processedAll;
+                    // The step is one percent of the total; for example, 10000 bytes gives a step of
+                    // 100.
+                    _processForm.pgbProcess.Step = ((int)processedAll) / 100;
+                    _processForm.pgbProcess.Value = (int)processed;
                     // For example, 512000 of 1024000 bytes gives 50. Status-only calls pass a
-                    // total of 0, so the division throws. The catch swallows it, and the label
-                    // stays empty because it was cleared first.
+                    // total of 0, so the division throws, and a download of unknown length passes
+                    // -1, which the bar refuses. The catch swallows both, and the label stays
+                    // empty because it was cleared first.
                     long percentage = processed * 100 / processedAll;
                     _processForm.lbProcess.Text = percentage.ToString() + "";
                 }
