@@ -62,12 +62,19 @@ namespace Pelteza.Tests
         }
 
         [Fact]
-        public void A_changed_signed_message_does_not_verify()
+        public void A_changed_signed_message_or_an_untrusted_signer_does_not_verify()
         {
             byte[] cms = Core.SignCms(Message, Signing("alice", "", ""));
             int at = Array.IndexOf(cms, Message[0]);
             cms[at] ^= 1;
             Assert.Throws<ApplicationException>(() => Core.VerifyCms(cms));
+
+            // A self-made certificate that no trusted CA issued: the content can be read, not trusted.
+            byte[] untrusted = Core.SignCms(Message, Signing("mallory", "", ""));
+            Assert.Throws<ApplicationException>(() => Core.VerifyCms(untrusted));
+            CmsSignedView view = Core.ViewSignedCms(untrusted);
+            Assert.False(view.Verify);
+            Assert.Equal(Message, view.Content);
         }
 
         [Fact]
@@ -107,12 +114,19 @@ namespace Pelteza.Tests
             doc.LoadXml("<order><item>book</item></order>");
             XmlCreateParameters p = new XmlCreateParameters();
             p.SignCertificate = Data.Pfx("alice");
+            new XmlCreateParameters().SignCertificate = Data.Pfx("bob");
             XmlDocument signed = Core.XmlSignDocument(doc, p);
             Assert.True(Core.XmlVerifyDocument(signed));
+            Assert.Contains(Convert.ToBase64String(Data.Cer("alice").RawData), signed.OuterXml);
 
             XmlDocument changed = new XmlDocument();
             changed.LoadXml(signed.OuterXml.Replace("book", "bike"));
             Assert.False(Core.XmlVerifyDocument(changed));
+
+            // Signed again, with the key of a self-made certificate that the document carries.
+            changed.DocumentElement.RemoveChild(changed.GetElementsByTagName("Signature")[0]);
+            p.SignCertificate = Data.Pfx("mallory");
+            Assert.False(Core.XmlVerifyDocument(Core.XmlSignDocument(changed, p)));
         }
 
         [Fact]
@@ -126,6 +140,7 @@ namespace Pelteza.Tests
                 p.Format = format;
                 string cipher = Core.EncryptText("secret text", key, iv, p);
                 Assert.StartsWith("CIPHERRJN:", cipher);
+                Assert.Equal(64, Core.SplitStringByLength(Core.EncryptText(new string('s', 100), key, iv, p), p.Symbols).IndexOf(Environment.NewLine));
                 Assert.Equal("secret text", Core.DecryptText(cipher, key, iv, p));
 
                 string withPassword = Core.EncryptText("secret text", Data.Secure("pass"), p);
@@ -149,6 +164,9 @@ namespace Pelteza.Tests
             Assert.False(Core.VerifyBytesSignature(Encoding.UTF8.GetBytes("another"), signature, p));
 
             Stores.InstallPersonal("alice");
+            new SignParameters().SignCertificate = Data.Pfx("bob");
+            // Letters outside ASCII are signed as they are, not as '?'.
+            Assert.False(Core.VerifyTextSignature("мост", Core.SignText("цена", p), p));
             foreach (Mode.OUTPUTFORMAT format in new[] { Mode.OUTPUTFORMAT.BASE64, Mode.OUTPUTFORMAT.HEX })
             {
                 p.Format = format;
@@ -167,7 +185,10 @@ namespace Pelteza.Tests
             SessionKeysParameters p = new SessionKeysParameters();
             p.RecipientCertificates = new X509Certificate2Collection(new[] { Data.Cer("alice"), Data.Cer("bob") });
             p.EncryptionKey = Data.Secure("0123456789abcdef0123456789abcdef");
-            p.DecryptCertificate = null;
+            SessionKeysParameters other = new SessionKeysParameters();
+            other.RecipientCertificates = new X509Certificate2Collection(Data.Cer("carol"));
+            other.EncryptionKey = Data.Secure("another key");
+            other.DecryptCertificate = Data.Pfx("carol");
             string keys = null;
             byte[] cipherBytes = Core.EncryptBytesSessionKey(Message, p, ref keys);
             Assert.StartsWith("ENKEY:Alice:" + Data.Cer("alice").SerialNumber + ":", keys);

@@ -195,8 +195,8 @@ namespace Pelteza.Cryptography
             {
                 // Decode cms-message
                 signedCms.Decode(signingCms);
-                // Validate signatures
-                signedCms.CheckSignature(true);
+                // Validate signatures and the signers' certificate chains
+                signedCms.CheckSignature(false);
 
                 // Logging Extra Info
                 InfoMessage(cmsParams.Log, Resource.INFO_CMS_VERIFIED);
@@ -254,8 +254,17 @@ namespace Pelteza.Cryptography
                 signedCms.Decode(cms);
                 signedCms.CheckSignature(true);
 
-                // Verify the signature
-                cmsView.Verify = true;
+                // Verify the signature: verified only where the signers' certificate chains are
+                // trusted too; the view is given either way.
+                try
+                {
+                    signedCms.CheckSignature(false);
+                    cmsView.Verify = true;
+                }
+                catch (CryptographicException)
+                {
+                    cmsView.Verify = false;
+                }
 
                 // Cms Content
                 cmsView.CmsContent = signedCms;
@@ -379,8 +388,8 @@ namespace Pelteza.Cryptography
                 // Logging Extra Info
                 InfoMessage(cmsParams.Log, Resource.INFO_CMS_DECRYPTED);
 
-                // Encode to byte
-                return env.Encode();
+                // Decrypted content
+                return env.ContentInfo.Content;
             }
             catch (Exception exception)
             {
@@ -560,11 +569,20 @@ namespace Pelteza.Cryptography
                 SignedXml signedXml = new SignedXml(signedDocument);
                 // Find the "Signature" node and create a new XmlNodeList object.
                 XmlNodeList nodeList = signedDocument.GetElementsByTagName("Signature");
+                // A document without a signature is not verified.
+                if (nodeList.Count == 0)
+                    return false;
 
                 // Load the signature node.
                 signedXml.LoadXml((XmlElement)nodeList[0]);
-                // Check the signature and return the result.
-                return signedXml.CheckSignature();
+                // Check the signature with the certificate that it carries, whose chain must be
+                // trusted, not with any key that it names, and return the result.
+                foreach (KeyInfoClause clause in signedXml.KeyInfo)
+                {
+                    if (clause is KeyInfoX509Data && ((KeyInfoX509Data)clause).Certificates.Count > 0)
+                        return signedXml.CheckSignature((X509Certificate2)((KeyInfoX509Data)clause).Certificates[0], false);
+                }
+                return false;
             }
             catch (CryptographicException ex)
             {
@@ -839,7 +857,7 @@ namespace Pelteza.Cryptography
             // Prepare Signed-Content [STRING => BYTE => SIGNED BYTE]
             try
             {
-                byte[] sourceContent = Encoding.ASCII.GetBytes(sourceText);
+                byte[] sourceContent = Encoding.UTF8.GetBytes(sourceText);
                 byte[] signature = Core.SignBytes(sourceContent, signParams);
                 if (signature != null)
                 {
@@ -876,7 +894,7 @@ namespace Pelteza.Cryptography
             // Prepare Verify-Content [SIGN STRING => BYTE => Verify]
             try
             {
-                byte[] sourceContent = Encoding.ASCII.GetBytes(sourceText);
+                byte[] sourceContent = Encoding.UTF8.GetBytes(sourceText);
                 byte[] signedBytes = null;
                 string[] signer = signature.Split(':');
                 if (signer.Length == 3 && signer[0].ToUpper() == "SIGN")

@@ -21,7 +21,7 @@ public class EncryptParameters
 	// Формат выходной строки. По умолчанию строка в Base64
 	private Mode.OUTPUTFORMAT 	_format;
 	// Количество символов в разделяемой строке. По умолчанию - 64 символа
-	private int			_symbols;
+	private int			_symbols = 64;
 
 	/// <summary>
 	/// Every new instance gets a Rijndael provider in CBC mode with PKCS7 padding, or the

@@ -11,22 +11,20 @@ namespace Pelteza.Cryptography
     public class SessionKeysParameters
     {
         //Сертификаты и ключи
-        private static X509Certificate2Collection _encryptCertificates = new X509Certificate2Collection();
+        private X509Certificate2Collection _encryptCertificates = new X509Certificate2Collection();
         /// <summary>
         /// Settings for encrypting and decrypting session keys. The certificates, key and
-        /// session-key string are static, so they are shared by every instance. The mode and format
-        /// fields belong to each instance.
+        /// session-key string belong to each instance, as do the mode and format fields.
         /// </summary>
-        private static X509Certificate2 _decryptCertificate = null;
+        private X509Certificate2 _decryptCertificate = null;
         /// <summary>
-        /// Static and null until assigned. All instances see the same value.
+        /// Null until assigned.
         /// </summary>
-        private static string _sessionKeys = null;
+        private string _sessionKeys = null;
         /// <summary>
-        /// Static and null until assigned. Disposing it through one instance affects all other
-        /// instances too.
+        /// Null until assigned.
         /// </summary>
-        private static SecureString _encryptionKey = null;
+        private SecureString _encryptionKey = null;
 
         [System.ComponentModel.Category("Mode")]
         [System.ComponentModel.Description("Certificate for decryption from PFX (PKCS#12) with password")]
@@ -76,7 +74,6 @@ namespace Pelteza.Cryptography
         [System.ComponentModel.Description("Recipients certificates list for encryption")]
         public X509Certificate2Collection RecipientCertificates
         {
-            // Backed by a static collection, so setting it replaces the list for every instance.
             get { return _encryptCertificates; }
             set { _encryptCertificates = value; }
         }

@@ -11,12 +11,12 @@ namespace Pelteza.Cryptography
     public class SignParameters
     {
         //Сертификаты
-        private static X509Certificate2 _signCertificate;
+        private X509Certificate2 _signCertificate;
         /// <summary>
-        /// Settings for detached signing and verifying. Both certificates are static and shared by
-        /// all instances. They stay null until assigned, so they must be checked before use.
+        /// Settings for detached signing and verifying. Both certificates belong to each instance.
+        /// They stay null until assigned, so they must be checked before use.
         /// </summary>
-        private static X509Certificate2 _verifyCertificate;
+        private X509Certificate2 _verifyCertificate;
 
         [System.ComponentModel.Description("Use signature certificate from PFX (PKCS#12) with password")]
         [System.ComponentModel.Category("Mode")]
@@ -74,8 +74,6 @@ namespace Pelteza.Cryptography
         [System.ComponentModel.Description("Certificate for creating signature")]
         public X509Certificate2 SignCertificate
         {
-            // This reads the static field, so the value is shared with every other SignParameters
-            // instance.
             get { return _signCertificate; }
             set { _signCertificate = value; }
         }

@@ -41,18 +41,17 @@ public class XmlCreateParameters
 
 	// Из-за невозможности напрямую передавать управляемые переменные в виде аттрибутов статических атрибутов класса,
 	// то приходится добавлять следующие строки.
-	private static X509Certificate2Collection _encryptCertificates = null;
+	private X509Certificate2Collection _encryptCertificates = null;
 	/// <summary>
-	/// These three fields are static, so every XmlCreateParameters instance shares one signing
-	/// certificate, one encryption certificate list and one include option. Setting any of them on
-	/// one instance changes it for all.
+	/// These three fields belong to each XmlCreateParameters instance: its signing certificate, its
+	/// encryption certificate list and its include option.
 	/// </summary>
-	private static X509Certificate2 _signCertificate = null;
+	private X509Certificate2 _signCertificate = null;
 	/// <summary>
 	/// Holds an X509IncludeOption value as an int and defaults to EndCertOnly. The setter accepts
 	/// any int without a range check.
 	/// </summary>
-	private static int _includeOption = (int)X509IncludeOption.EndCertOnly;
+	private int _includeOption = (int)X509IncludeOption.EndCertOnly;
 
 	[Description("Использование тихого режима"), Category("Режимы")]
 	public bool Silent
@@ -142,7 +141,7 @@ public class XmlCreateParameters
 	[Description("Списки сертификатов зашифрования XMLSec"), Category("Сертификаты")]
 	public X509Certificate2Collection EncryptCertificates
 	{
-		// Returns null until some instance sets the shared collection.
+		// Returns null until the collection is set.
 		get{return _encryptCertificates;}
 		set{_encryptCertificates = value;}
 	}
