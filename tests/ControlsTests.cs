@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using System.Windows.Forms;
 using Pelteza.Certificates.Helper;
 using Pelteza.Common;
@@ -144,6 +146,15 @@ namespace Pelteza.Tests
             Assert.Equal(Data.Cer("alice").SerialNumber, _control.MyCertificate.SerialNumber);
             Assert.Equal("Alice", Ui.Part<ListView>(_control, "lwMy").Items[0].Text);
 
+            // A selected personal row is told to listeners while no friend is selected.
+            CertificateListState state = null;
+            CertificateListMessages.CertificateListStateMessageEventHandler onState = s => state = s;
+            CertificateListMessages.CertificateListStateMessage += onState;
+            Ui.Select(Ui.Part<ListView>(_control, "lwMy"), 0);
+            _control.InitControl();
+            CertificateListMessages.CertificateListStateMessage -= onState;
+            Assert.True(state.IsPersonalSelected);
+
             Ui.Click(_control, "tsbtMyDelete");
             Assert.Null(_control.MyCertificate);
             Assert.Equal("(none)", Ui.Part<ListView>(_control, "lwMy").Items[0].Text);
@@ -154,8 +165,36 @@ namespace Pelteza.Tests
         }
 
         [Fact]
+        public void Only_a_single_left_press_on_the_personal_list_starts_a_drag()
+        {
+            // A drag that starts holds its thread until the mouse is released, so the presses run
+            // on a thread of their own.
+            Thread thread = new Thread(() =>
+            {
+                CertificatesListControl control = new CertificatesListControl();
+                using (Form form = Ui.Show(control))
+                {
+                    control.LicenseType = Mode.LICENSETYPE.NORMAL;
+                    control.MyCertificate = Data.Cer("alice");
+                    MethodInfo press = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                    press.Invoke(Ui.Part<ListView>(control, "lwMy"), new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                    press.Invoke(Ui.Part<ListView>(control, "lwMy"), new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            bool returned = thread.Join(10000);
+            if (!returned)
+                thread.Abort();
+            Assert.True(returned, "a press started a drag");
+        }
+
+        [Fact]
         public void Export_gives_CERT_text_as_a_message_or_into_the_in_out_tab()
         {
+            // Without a personal certificate there is nothing to export.
+            _control.ExportPersonalCertificate();
             _control.LicenseType = Mode.LICENSETYPE.NORMAL;
             _control.MyCertificate = Data.Cer("alice");
             string exported = null;
@@ -215,6 +254,18 @@ namespace Pelteza.Tests
             Ui.Click(_control, "tsbtFriendsRemoveAll");
             Assert.Empty(_control.FriendsCertificates);
             Assert.Equal("(none)", Friends.Items[0].Text);
+
+            // The context menu's Remove tells listeners of the new list, as the toolbar does.
+            _control.FriendsCertificates = new X509Certificate2Collection(Data.Cer("bob"));
+            List<int> lists = new List<int>();
+            TcryptMessages.CertificateListMessageEventHandler onList = m => lists.Add(m);
+            TcryptMessages.CertificateListMessage += onList;
+            Ui.Select(Friends, 0);
+            Ui.Part<ContextMenuStrip>(_control, "cmsFriends").Show(Friends, 5, 5);
+            Ui.Click(_control, "cmiFriendsRemove");
+            TcryptMessages.CertificateListMessage -= onList;
+            Assert.Empty(_control.FriendsCertificates);
+            Assert.Equal(new[] { (int)CertificatesListControl.VIEWMODE.NORMAL }, lists);
         }
 
         [Fact]

@@ -191,7 +191,11 @@ namespace Pelteza.TCrypt.Controls
 
         private void tsbtFriendsRemove_Click(object sender, EventArgs e)
         {
-            _friendsCertificates.RemoveAt(_friendsCertificateNumber);
+            // Every selected row goes, the last first so the other indices stay valid.
+            for (int i = lwFriends.SelectedIndices.Count - 1; i >= 0; i--)
+            {
+                _friendsCertificates.RemoveAt(lwFriends.SelectedIndices[i]);
+            }
             TcryptMessages.SendCertificateListMessage((int)VIEWMODE.NORMAL);
             UpdateCertificatesList();
             
@@ -307,13 +311,18 @@ namespace Pelteza.TCrypt.Controls
         }
         private void cmiFriendsRemove_Click(object sender, EventArgs e)
         {
-            _friendsCertificates.RemoveAt(_friendsCertificateNumber);
+            for (int i = lwFriends.SelectedIndices.Count - 1; i >= 0; i--)
+            {
+                _friendsCertificates.RemoveAt(lwFriends.SelectedIndices[i]);
+            }
+            TcryptMessages.SendCertificateListMessage((int)VIEWMODE.NORMAL);
             UpdateCertificatesList();
         }
 
         private void cmiFriendsRemoveAll_Click(object sender, EventArgs e)
         {
             _friendsCertificates.Clear();
+            TcryptMessages.SendCertificateListMessage((int)VIEWMODE.NORMAL);
             UpdateCertificatesList();
         }
 
@@ -361,12 +370,13 @@ namespace Pelteza.TCrypt.Controls
         }
 
         /// <summary>
-        /// Every mouse press on the list starts a copy drag of the "CERT:" text while a certificate
-        /// is set. DoDragDrop does not return until the drag ends.
+        /// A single left press on the list starts a copy drag of the "CERT:" text while a
+        /// certificate is set, so double-clicks and the context menu keep the mouse. DoDragDrop
+        /// does not return until the drag ends.
         /// </summary>
         private void lwMy_MouseDown(object sender, MouseEventArgs e)
         {
-            if (_myCertificate != null)
+            if (_myCertificate != null && e.Button == MouseButtons.Left && e.Clicks == 1)
             {
                 SetCertificateForSending(_myCertificate);
                 lwMy.DoDragDrop(_exportCertificate, DragDropEffects.Copy);
@@ -721,7 +731,7 @@ namespace Pelteza.TCrypt.Controls
 
             state.IsFriendSelected = tsbtFriendsRemove.Enabled = cmiFriendsRemove.Enabled = (lwFriends.SelectedItems.Count > 0 && _friendsCertificates.Count > 0);
             tsbtFriendsRemoveAll.Enabled = cmiFriendsRemoveAll.Enabled = (_friendsCertificates.Count > 0);
-            state.IsPersonalSelected = tsbtFriendsView.Enabled = cmiFriendsView.Enabled = (lwFriends.SelectedItems.Count == 1 && _friendsCertificates.Count > 0);
+            tsbtFriendsView.Enabled = cmiFriendsView.Enabled = (lwFriends.SelectedItems.Count == 1 && _friendsCertificates.Count > 0);
 
             state.IsFriends = (_friendsCertificates.Count > 0);
             state.IsFriendsView = _viewFriends;
@@ -828,8 +838,8 @@ namespace Pelteza.TCrypt.Controls
         }
 
         /// <summary>
-        /// Removes the row at the last single-selected index, through the same toolbar button and
-        /// the same enabled and available rule.
+        /// Removes the selected rows, through the same toolbar button and the same enabled and
+        /// available rule.
         /// </summary>
         public void RemoveFriendCertificate()
         {
@@ -868,6 +878,12 @@ namespace Pelteza.TCrypt.Controls
 
         private void ExportMyCertificate()
         {
+            // Without a personal certificate there is nothing to export, as the disabled Export
+            // button shows.
+            if (_myCertificate == null)
+            {
+                return;
+            }
             SetCertificateForSending(_myCertificate);
             // With the text tab shown, the text goes into its text box, its caption is set from
             // that text and the tab is selected; otherwise the export text is sent as a message.
