@@ -68,6 +68,12 @@ namespace Pelteza.Tests
 
                 Ui.Drop(Ui.Part<ListView>(control, "lwPersonal"), Ui.Files(Data.File("carol.cer")));
                 Assert.True(StoreHelper.StoreIsInPersonal(Data.Cer("carol")));
+
+                // Rows dragged from one list onto the other come as their serials, each followed by ':'.
+                Ui.Drop(Ui.Part<ListView>(control, "lwOther"), new DataObject(DataFormats.Text, Data.Cer("carol").SerialNumber + ":"));
+                Assert.True(StoreHelper.StoreIsInAddressBook(Data.Cer("carol")));
+                Ui.Drop(Ui.Part<ListView>(control, "lwPersonal"), new DataObject(DataFormats.Text, Data.Cer("bob").SerialNumber + ":"));
+                Assert.True(StoreHelper.StoreIsInPersonal(Data.Cer("bob")));
             }
         }
     }

@@ -21,6 +21,8 @@ namespace Pelteza.TCrypt.Controls
 		public static string _password = "";
 
 		private DRAGTYPE _dragType;
+		// The list whose rows are being dragged, which does not take them back.
+		private ListView _dragSource = null;
 		private X509Certificate2Collection _otherPeopleCertificates = new X509Certificate2Collection();
 		private X509Certificate2 _personalCertificate = null;
 
@@ -147,11 +149,16 @@ namespace Pelteza.TCrypt.Controls
 
 		private void lwPersonal_DragEnter(object sender, DragEventArgs e)
 		{
-			// Only file drops are accepted. Any other data gets no drop effect, so the DragDrop
-			// handler is not raised for it.
+			// Files and the serials dragged from another list are accepted. Any other data, and
+			// the list's own rows, get no drop effect, so the DragDrop handler is not raised for it.
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
 				_dragType = DRAGTYPE.CERTIFICATEFILE;
+				e.Effect = DragDropEffects.Copy;
+			}
+			else if (e.Data.GetDataPresent(DataFormats.Text) && _dragSource != lwPersonal)
+			{
+				_dragType = DRAGTYPE.SERIAL;
 				e.Effect = DragDropEffects.Copy;
 			}
 			else
@@ -174,7 +181,8 @@ namespace Pelteza.TCrypt.Controls
 
 						String serialNumber = e.Data.GetData(DataFormats.Text).ToString();
 
-						cert = StoreHelper.StoreGetBySerial(serialNumber);
+						// A dragged row comes as its serial followed by ':'.
+						cert = StoreHelper.StoreGetBySerial(serialNumber.TrimEnd(':'));
 
 						break;
 
@@ -205,6 +213,11 @@ namespace Pelteza.TCrypt.Controls
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
 				_dragType = DRAGTYPE.CERTIFICATEFILE;
+				e.Effect = DragDropEffects.Copy;
+			}
+			else if (e.Data.GetDataPresent(DataFormats.Text) && _dragSource != lwOther)
+			{
+				_dragType = DRAGTYPE.SERIAL;
 				e.Effect = DragDropEffects.Copy;
 			}
 			else
@@ -275,7 +288,9 @@ namespace Pelteza.TCrypt.Controls
 				}
 
 				// DoDragDrop does not return until the drag ends.
+				_dragSource = lwPersonal;
 				lwPersonal.DoDragDrop(serials, DragDropEffects.Copy);
+				_dragSource = null;
 			}
 		}
 
@@ -289,7 +304,9 @@ namespace Pelteza.TCrypt.Controls
 					serials += (lvi.SubItems[2].Text + ":"); //Serial number
 				}
 
+				_dragSource = lwOther;
 				lwOther.DoDragDrop(serials, DragDropEffects.Copy);
+				_dragSource = null;
 			}
 		}
 
