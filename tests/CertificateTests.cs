@@ -26,6 +26,8 @@ namespace Pelteza.Tests
             Assert.Equal("Sofia,Sofia-grad,BG", CertificateHelper.GetCertificateAddress(alice));
             // Frida's name ends with her country, which has no comma after it.
             Assert.Equal("Graz,Steiermark,AT", CertificateHelper.GetCertificateAddress(Data.Cer("frida")));
+            // Mallory's town and region are two words each.
+            Assert.Equal("Stara Zagora,Stara Zagora,BG", CertificateHelper.GetCertificateAddress(Data.Pfx("mallory")));
             Assert.Equal("Test CA", CertificateHelper.GetCertificateIssuerName(alice));
             // The friendly name is the platform's own: Mono has none for the e-mail usage.
             Assert.Equal(new Oid("1.3.6.1.5.5.7.3.4").FriendlyName ?? "", CertificateHelper.GetCertificateKeyUsage(alice));
@@ -54,13 +56,19 @@ namespace Pelteza.Tests
         }
 
         [Fact]
-        public void Pfx_import_with_a_wrong_password_or_cancelled_gives_no_certificate()
+        public void Pfx_import_with_a_wrong_password_or_cancelled_and_a_broken_cer_give_no_certificate()
         {
             using (Dialogs dialogs = new Dialogs(DialogResult.OK, Dialogs.Password("wrong")))
             {
-                X509Certificate2 cert = CertificateHelper.CertificateImportFromFile(Data.File("bob.pfx"));
-                Assert.Throws<CryptographicException>(() => cert.HasPrivateKey);
+                Assert.Null(CertificateHelper.CertificateImportFromFile(Data.File("bob.pfx")));
                 Assert.StartsWith("Error|Unable to import PFX. Error:", Assert.Single(dialogs.Seen));
+            }
+            string broken = Path.Combine(Path.GetTempPath(), "broken.cer");
+            File.WriteAllText(broken, "no certificate");
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            {
+                Assert.Null(CertificateHelper.CertificateImportFromFile(broken));
+                Assert.StartsWith("Error|Unable to import CER. Error:", Assert.Single(dialogs.Seen));
             }
             using (new Dialogs(DialogResult.OK, Dialogs.Password(Data.Password, "Cancel")))
             {
@@ -72,8 +80,10 @@ namespace Pelteza.Tests
         public void List_import_leaves_out_a_file_that_gives_no_certificate()
         {
             File.WriteAllText(Path.Combine(Path.GetTempPath(), "notes.txt"), "no certificate");
-            X509Certificate2Collection certs = CertificateHelper.CertificatesListImport(new[] {
-                Data.File("alice.cer"), Path.Combine(Path.GetTempPath(), "notes.txt"), Data.File("carol.cer") });
+            X509Certificate2Collection certs;
+            using (new Dialogs(DialogResult.OK, Dialogs.Password("wrong")))
+                certs = CertificateHelper.CertificatesListImport(new[] {
+                    Data.File("alice.cer"), Path.Combine(Path.GetTempPath(), "notes.txt"), Data.File("bob.pfx"), Data.File("carol.cer") });
             Assert.Equal(2, certs.Count);
             Assert.Equal(Data.Cer("carol").SerialNumber, certs[1].SerialNumber);
         }

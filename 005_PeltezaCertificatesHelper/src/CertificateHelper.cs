@@ -94,22 +94,23 @@ namespace Pelteza.Certificates.Helper
                 string S = "";
                 string C = "";
                 string sub = cert.SubjectName.Name;
-                string[] items = sub.Split(' ');
+                string[] items = sub.Split(',');
                 foreach (string item in items)
                 {
-                    // A later match overwrites an earlier one. The marker and a trailing comma are
-                    // cut: "L=Sofia," gives "Sofia", and a last "C=BG" gives "BG".
+                    // A later match overwrites an earlier one. The parts are cut at the commas, so a
+                    // value keeps all its words, and the marker is cut: " L=Stara Zagora" gives
+                    // "Stara Zagora", and a last " C=BG" gives "BG".
                     if (item.Contains("L="))
                     {
-                        L = item.Substring(2).TrimEnd(',');
+                        L = item.Trim().Substring(2);
                     }
                     if (item.Contains("S=")) 
                     {
-                        S = item.Substring(2).TrimEnd(',');
+                        S = item.Trim().Substring(2);
                     }
                     if (item.Contains("C="))
                     {
-                        C = item.Substring(2).TrimEnd(',');
+                        C = item.Trim().Substring(2);
                     }
                 }
                 // A part that is not found stays empty, so the result always holds two commas,
@@ -251,15 +252,15 @@ namespace Pelteza.Certificates.Helper
                 {
                     try
                     {
-                        // The empty object is created before the file is read, so if reading
-                        // throws, the method still returns this empty certificate rather than
-                        // null. The file is read through the constructor, since Import throws on
-                        // platforms whose certificates are immutable (Mono).
+                        // The file is read through the constructor, since Import throws on
+                        // platforms whose certificates are immutable (Mono). If reading throws,
+                        // the error is shown and null is returned, not the empty object.
                         cert = new X509Certificate2();
                         cert = new X509Certificate2(fileName, _password, X509KeyStorageFlags.Exportable);
                     }
                     catch (Exception ex)
                     {
+                        cert = null;
                         UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_PFX + ex.Message);
                     }
                 }
@@ -273,6 +274,7 @@ namespace Pelteza.Certificates.Helper
                 }
                 catch (Exception ex)
                 {
+                    cert = null;
                     UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_CER + ex.Message);
                 }
             }

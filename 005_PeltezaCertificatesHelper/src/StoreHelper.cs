@@ -156,8 +156,9 @@ namespace Pelteza.Certificates.Helper
             // and a wrong password throws CryptographicException. These are thrown here, before
             // the try in the overload, so they reach the caller instead of the error message box.
             // DefaultKeySet keeps the key in the default key set, which for this call is the
-            // user's.
-            X509Certificate2 x509cert = new X509Certificate2(Convert.FromBase64String(certificate), password, X509KeyStorageFlags.DefaultKeySet);            
+            // user's, and PersistKeySet keeps it there after this object is gone, so the stored
+            // certificate keeps its private key.
+            X509Certificate2 x509cert = new X509Certificate2(Convert.FromBase64String(certificate), password, X509KeyStorageFlags.DefaultKeySet | X509KeyStorageFlags.PersistKeySet);            
             StoreSaveCertificateInPersonal(x509cert);
         }
 
