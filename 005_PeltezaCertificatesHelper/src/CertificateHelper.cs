@@ -254,13 +254,11 @@ namespace Pelteza.Certificates.Helper
                     {
                         // The file is read through the constructor, since Import throws on
                         // platforms whose certificates are immutable (Mono). If reading throws,
-                        // the error is shown and null is returned, not the empty object.
-                        cert = new X509Certificate2();
+                        // the error is shown and cert stays null.
                         cert = new X509Certificate2(fileName, _password, X509KeyStorageFlags.Exportable);
                     }
                     catch (Exception ex)
                     {
-                        cert = null;
                         UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_PFX + ex.Message);
                     }
                 }
@@ -269,12 +267,10 @@ namespace Pelteza.Certificates.Helper
             {
                 try
                 {
-                    cert = new X509Certificate2();
                     cert = new X509Certificate2(fileName);
                 }
                 catch (Exception ex)
                 {
-                    cert = null;
                     UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_CER + ex.Message);
                 }
             }
