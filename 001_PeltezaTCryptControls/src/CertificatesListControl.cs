@@ -311,19 +311,12 @@ namespace Pelteza.TCrypt.Controls
         }
         private void cmiFriendsRemove_Click(object sender, EventArgs e)
         {
-            for (int i = lwFriends.SelectedIndices.Count - 1; i >= 0; i--)
-            {
-                _friendsCertificates.RemoveAt(lwFriends.SelectedIndices[i]);
-            }
-            TcryptMessages.SendCertificateListMessage((int)VIEWMODE.NORMAL);
-            UpdateCertificatesList();
+            tsbtFriendsRemove_Click(sender, e);
         }
 
         private void cmiFriendsRemoveAll_Click(object sender, EventArgs e)
         {
-            _friendsCertificates.Clear();
-            TcryptMessages.SendCertificateListMessage((int)VIEWMODE.NORMAL);
-            UpdateCertificatesList();
+            tsbtFriendsRemoveAll_Click(sender, e);
         }
 
         private void cmiFriendsView_Click(object sender, EventArgs e)
